@@ -71,7 +71,7 @@ namespace DaylightLauncher
 
                 MailMessage email = new MailMessage();
                 MailAddress fromAddress = new MailAddress("DaylightDiagnosticLauncher@diagnostics.example");
-                SmtpClient smtp = new SmtpClient("mail.studio.example");
+                SmtpClient smtp = new SmtpClient();
                 email.To.Add("support@studio.example");
                 email.Subject = "Daylight Diagnostic Launcher";
                 email.From = fromAddress;
