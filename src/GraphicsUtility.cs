@@ -26,17 +26,20 @@ namespace DaylightLauncher
         /// </summary>
         public static bool IsCardActive(String name)
         {
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_VideoController");
-            foreach (ManagementObject obj in searcher.Get())
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_VideoController"))
+            using (ManagementObjectCollection results = searcher.Get())
             {
-                PropertyData CurrentBitsPerPixel = obj.Properties["CurrentBitsPerPixel"];
-                PropertyData Description = obj.Properties["Description"];
-
-                // Matching runs opposite to GetDriverVersion: here the WMI description must sit
-                // inside the passed name.
-                if (CurrentBitsPerPixel != null && Description != null && name.Contains(Description.Value.ToString()) && CurrentBitsPerPixel.Value != null)
+                foreach (ManagementObject obj in results)
                 {
-                    return true;
+                    PropertyData CurrentBitsPerPixel = obj.Properties["CurrentBitsPerPixel"];
+                    PropertyData Description = obj.Properties["Description"];
+
+                    // Matching runs opposite to GetDriverVersion: here the WMI description must sit
+                    // inside the passed name.
+                    if (CurrentBitsPerPixel != null && Description != null && name.Contains(Description.Value.ToString()) && CurrentBitsPerPixel.Value != null)
+                    {
+                        return true;
+                    }
                 }
             }
             return false;
@@ -48,15 +51,18 @@ namespace DaylightLauncher
         /// </summary>
         public static String GetDriverVersion(String name)
         {
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_VideoController");
-            foreach (ManagementObject obj in searcher.Get())
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_VideoController"))
+            using (ManagementObjectCollection results = searcher.Get())
             {
-                PropertyData DriverVersion = obj.Properties["DriverVersion"];
-                PropertyData Description = obj.Properties["Description"];
-
-                if (DriverVersion != null && Description != null && (Description.Value.ToString().ToLower()).Contains(name.ToLower()))
+                foreach (ManagementObject obj in results)
                 {
-                    return DriverVersion.Value.ToString();
+                    PropertyData DriverVersion = obj.Properties["DriverVersion"];
+                    PropertyData Description = obj.Properties["Description"];
+
+                    if (DriverVersion != null && Description != null && (Description.Value.ToString().ToLower()).Contains(name.ToLower()))
+                    {
+                        return DriverVersion.Value.ToString();
+                    }
                 }
             }
             return "Unknown";
@@ -87,60 +93,67 @@ namespace DaylightLauncher
         public static List<GraphicsCard> GetGraphicsCards()
         {
             List<GraphicsCard> returnList = new List<GraphicsCard>();
-            Factory factory = new SlimDX.DXGI.Factory();
-            int adapterCount = factory.GetAdapterCount();
+            using (Factory factory = new SlimDX.DXGI.Factory())
+            {
+                int adapterCount = factory.GetAdapterCount();
 
-            for (int adapter = 0; adapter < adapterCount; adapter++)
-			{
-				Adapter currentAdapter = factory.GetAdapter(adapter);
-                GraphicsCard gC = new GraphicsCard();
-                gC.OutputDisplays = new List<string>();
-				gC.GraphicsCardName = currentAdapter.Description.Description;
-
-                String feature = "";
-                switch (SlimDX.Direct3D11.Device.GetSupportedFeatureLevel(currentAdapter))
+                for (int adapter = 0; adapter < adapterCount; adapter++)
                 {
-                    case (SlimDX.Direct3D11.FeatureLevel.Level_9_1):
-                        feature = "Feature Level 9.1";
-                        break;
-                    case (SlimDX.Direct3D11.FeatureLevel.Level_9_2):
-                        feature = "Feature Level 9.2";
-                        break;
-                    case (SlimDX.Direct3D11.FeatureLevel.Level_9_3):
-                        feature = "Feature Level 9.3";
-                        break;
-                    case (SlimDX.Direct3D11.FeatureLevel.Level_10_0):
-                        feature = "Feature Level 10.0";
-                        break;
-                    case (SlimDX.Direct3D11.FeatureLevel.Level_10_1):
-                        feature = "Feature Level 10.1";
-                        break;
-                    case (SlimDX.Direct3D11.FeatureLevel.Level_11_0):
-                        feature = "Feature Level 11.0";
-                        break;
-                    default:
-                        // Levels without a case above keep the enum's ToString name.
-                        feature = SlimDX.Direct3D11.Device.GetSupportedFeatureLevel(currentAdapter).ToString();
-                        break;
+                    using (Adapter currentAdapter = factory.GetAdapter(adapter))
+                    {
+                        GraphicsCard gC = new GraphicsCard();
+                        gC.OutputDisplays = new List<string>();
+                        gC.GraphicsCardName = currentAdapter.Description.Description;
+
+                        String feature = "";
+                        switch (SlimDX.Direct3D11.Device.GetSupportedFeatureLevel(currentAdapter))
+                        {
+                            case (SlimDX.Direct3D11.FeatureLevel.Level_9_1):
+                                feature = "Feature Level 9.1";
+                                break;
+                            case (SlimDX.Direct3D11.FeatureLevel.Level_9_2):
+                                feature = "Feature Level 9.2";
+                                break;
+                            case (SlimDX.Direct3D11.FeatureLevel.Level_9_3):
+                                feature = "Feature Level 9.3";
+                                break;
+                            case (SlimDX.Direct3D11.FeatureLevel.Level_10_0):
+                                feature = "Feature Level 10.0";
+                                break;
+                            case (SlimDX.Direct3D11.FeatureLevel.Level_10_1):
+                                feature = "Feature Level 10.1";
+                                break;
+                            case (SlimDX.Direct3D11.FeatureLevel.Level_11_0):
+                                feature = "Feature Level 11.0";
+                                break;
+                            default:
+                                // Levels without a case above keep the enum's ToString name.
+                                feature = SlimDX.Direct3D11.Device.GetSupportedFeatureLevel(currentAdapter).ToString();
+                                break;
+                        }
+                        gC.CurrentFeatureLevel = feature;
+
+                        int outputCount = currentAdapter.GetOutputCount();
+                        for (int outputs = 0; outputs < outputCount; outputs++)
+                        {
+                            // Set only inside the loop, so an adapter with zero outputs keeps the default
+                            // false.
+                            gC.IsActive = true;
+                            // Backslashes and dots are stripped from each output's text.
+                            using (Output output = currentAdapter.GetOutput(outputs))
+                            {
+                                gC.OutputDisplays.Add(output.ToString().Replace("\\", "").Replace(".", ""));
+                            }
+                        }
+
+                        // Looked up through WMI by the DXGI description, so this relies on the two names
+                        // overlapping.
+                        gC.DriverVersion = GetDriverVersion(gC.GraphicsCardName);
+
+                        returnList.Add(gC);
+                    }
                 }
-                gC.CurrentFeatureLevel = feature;
-
-				int outputCount = currentAdapter.GetOutputCount();
-				for (int outputs = 0; outputs < outputCount; outputs++)
-				{
-                    // Set only inside the loop, so an adapter with zero outputs keeps the default
-                    // false.
-                    gC.IsActive = true;
-                    // Backslashes and dots are stripped from each output's text.
-                    gC.OutputDisplays.Add(currentAdapter.GetOutput(outputs).ToString().Replace("\\", "").Replace(".", ""));
-				}
-
-                // Looked up through WMI by the DXGI description, so this relies on the two names
-                // overlapping.
-                gC.DriverVersion = GetDriverVersion(gC.GraphicsCardName);
-
-                returnList.Add(gC);
-			}
+            }
             return returnList;
         }
     }

@@ -69,15 +69,17 @@ namespace DaylightLauncher
                 body += "User Notes\n------------\n" + explainBox.Text + "\n";
                 body += "Diagnostic Info\n------------------\n" + DiagnosticInformation + "\n";
 
-                MailMessage email = new MailMessage();
-                MailAddress fromAddress = new MailAddress("DaylightDiagnosticLauncher@diagnostics.example");
-                SmtpClient smtp = new SmtpClient();
-                email.To.Add("support@studio.example");
-                email.Subject = "Daylight Diagnostic Launcher";
-                email.From = fromAddress;
-                email.Body = body;
+                using (MailMessage email = new MailMessage())
+                using (SmtpClient smtp = new SmtpClient())
+                {
+                    MailAddress fromAddress = new MailAddress("DaylightDiagnosticLauncher@diagnostics.example");
+                    email.To.Add("support@studio.example");
+                    email.Subject = "Daylight Diagnostic Launcher";
+                    email.From = fromAddress;
+                    email.Body = body;
 
-                smtp.Send(email);
+                    smtp.Send(email);
+                }
             }
             catch (Exception ex)
             {

@@ -1,5 +1,6 @@
 // Stand-in for SlimDX (DirectX), a device these machines lack: it reports the adapters listed in the
-// file that SLIMDX_ADAPTERS names, one a line, "description|feature level|output,output".
+// file that SLIMDX_ADAPTERS names, one a line, "description|feature level|output,output". It holds no
+// native objects, so Dispose has nothing to release.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,7 +8,7 @@ using SlimDX.Direct3D11;
 
 namespace SlimDX.DXGI
 {
-    public class Factory
+    public class Factory : IDisposable
     {
         private List<Adapter> adapters = new List<Adapter>();
 
@@ -36,9 +37,13 @@ namespace SlimDX.DXGI
         {
             return adapters[index];
         }
+
+        public void Dispose()
+        {
+        }
     }
 
-    public class Adapter
+    public class Adapter : IDisposable
     {
         private List<Output> outputs = new List<Output>();
 
@@ -65,6 +70,10 @@ namespace SlimDX.DXGI
         {
             return outputs[index];
         }
+
+        public void Dispose()
+        {
+        }
     }
 
     public struct AdapterDescription
@@ -77,7 +86,7 @@ namespace SlimDX.DXGI
         public String Description { get; private set; }
     }
 
-    public class Output
+    public class Output : IDisposable
     {
         private String deviceName;
 
@@ -89,6 +98,10 @@ namespace SlimDX.DXGI
         public override String ToString()
         {
             return deviceName;
+        }
+
+        public void Dispose()
+        {
         }
     }
 }

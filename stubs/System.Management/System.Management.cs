@@ -1,13 +1,13 @@
 // Stand-in for WMI, a Windows service Mono lacks: "SELECT * FROM <class>" answers the instances in the
 // file that WMI_<class> names: a header line of property names, then one instance a line, fields
-// split by |, an empty field a null value.
+// split by |, an empty field a null value. It holds no WMI handles, so Dispose has nothing to release.
 using System;
 using System.Collections.Generic;
 using System.IO;
 
 namespace System.Management
 {
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private String query;
 
@@ -16,9 +16,9 @@ namespace System.Management
             query = queryString;
         }
 
-        public List<ManagementObject> Get()
+        public ManagementObjectCollection Get()
         {
-            List<ManagementObject> objects = new List<ManagementObject>();
+            ManagementObjectCollection objects = new ManagementObjectCollection();
             String[] words = query.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             String path = Environment.GetEnvironmentVariable("WMI_" + words[words.Length - 1]);
             if (String.IsNullOrEmpty(path))
@@ -42,6 +42,17 @@ namespace System.Management
                 objects.Add(obj);
             }
             return objects;
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    public class ManagementObjectCollection : List<ManagementObject>, IDisposable
+    {
+        public void Dispose()
+        {
         }
     }
 
