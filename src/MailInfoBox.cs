@@ -22,7 +22,7 @@ namespace DaylightLauncher
         private Label explainLabel;
         private TextBox emailBox;
         private Button sendButton;
-        private Label label1;
+        private Label optionalLabel;
 
         public MailInfoBox(String diagInfo)
         {
@@ -108,7 +108,7 @@ namespace DaylightLauncher
             explainLabel = new Label();
             emailBox = new TextBox();
             sendButton = new Button();
-            label1 = new Label();
+            optionalLabel = new Label();
             SuspendLayout();
 
             emailLabel.AutoSize = true;
@@ -157,18 +157,18 @@ namespace DaylightLauncher
             sendButton.UseVisualStyleBackColor = true;
             sendButton.Click += sendButton_Click;
 
-            label1.AutoSize = true;
-            label1.BackColor = System.Drawing.SystemColors.Control;
-            label1.Location = new System.Drawing.Point(12, 41);
-            label1.Name = "label1";
-            label1.Size = new System.Drawing.Size(144, 13);
-            label1.TabIndex = 7;
-            label1.Text = "Below Information Is Optional";
+            optionalLabel.AutoSize = true;
+            optionalLabel.BackColor = System.Drawing.SystemColors.Control;
+            optionalLabel.Location = new System.Drawing.Point(12, 41);
+            optionalLabel.Name = "optionalLabel";
+            optionalLabel.Size = new System.Drawing.Size(144, 13);
+            optionalLabel.TabIndex = 7;
+            optionalLabel.Text = "Below Information Is Optional";
 
             AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
             ClientSize = new System.Drawing.Size(475, 382);
-            Controls.Add(label1);
+            Controls.Add(optionalLabel);
             Controls.Add(sendButton);
             Controls.Add(emailBox);
             Controls.Add(explainLabel);
