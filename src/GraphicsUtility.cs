@@ -97,9 +97,9 @@ namespace DaylightLauncher
             {
                 int adapterCount = factory.GetAdapterCount();
 
-                for (int adapter = 0; adapter < adapterCount; adapter++)
+                for (int adapterIndex = 0; adapterIndex < adapterCount; adapterIndex++)
                 {
-                    using (Adapter currentAdapter = factory.GetAdapter(adapter))
+                    using (Adapter currentAdapter = factory.GetAdapter(adapterIndex))
                     {
                         GraphicsCard gC = new GraphicsCard();
                         gC.OutputDisplays = new List<string>();
@@ -134,13 +134,13 @@ namespace DaylightLauncher
                         gC.CurrentFeatureLevel = feature;
 
                         int outputCount = currentAdapter.GetOutputCount();
-                        for (int outputs = 0; outputs < outputCount; outputs++)
+                        for (int outputIndex = 0; outputIndex < outputCount; outputIndex++)
                         {
                             // Set only inside the loop, so an adapter with zero outputs keeps the default
                             // false.
                             gC.IsActive = true;
                             // Backslashes and dots are stripped from each output's text.
-                            using (Output output = currentAdapter.GetOutput(outputs))
+                            using (Output output = currentAdapter.GetOutput(outputIndex))
                             {
                                 gC.OutputDisplays.Add(output.ToString().Replace("\\", "").Replace(".", ""));
                             }
