@@ -72,10 +72,9 @@ namespace DaylightLauncher
                 using (MailMessage email = new MailMessage())
                 using (SmtpClient smtp = new SmtpClient())
                 {
-                    MailAddress fromAddress = new MailAddress("DaylightDiagnosticLauncher@diagnostics.example");
                     email.To.Add("support@studio.example");
                     email.Subject = "Daylight Diagnostic Launcher";
-                    email.From = fromAddress;
+                    email.From = new MailAddress("DaylightDiagnosticLauncher@diagnostics.example");
                     email.Body = body;
 
                     smtp.Send(email);
